@@ -78,6 +78,24 @@ namespace TickSample
             InitializeComponent();
         }
 
+        private void MainForm_Load(object sender, EventArgs e)
+        {
+            try
+            {
+                m_app = new JDESUNAPQuoteOBJLib.ApplicationJDESUNAPQuote();
+                m_app.OnSystemStatus += m_app_OnSystemStatus;
+                m_app.OnSymbolRefresh += m_app_OnSymbolRefresh;
+                m_app.OnSymbolTick += m_app_OnSymbolTick;
+                m_app.OnSymbolTickList += m_app_OnSymbolTickList;
+                m_app.OnSymbolSunrise += m_app_OnSymbolSunrise;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            return;
+        }
+
         /// <summary>
         /// Logs the last ten ticks of the range the feed reports as changed. m_ticks is left as it
         /// is.
