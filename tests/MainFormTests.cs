@@ -40,17 +40,26 @@ namespace TickSample.Tests
             ((Button)Form.Controls[strButton]).PerformClick();
         }
 
-        public void Subscribe(string strSymbolID)
+        public void Type(string strSymbolID)
         {
             Form.Controls["txtSymbolID"].Text = strSymbolID;
-            Click("btnUpdate");
         }
 
-        /// <summary>Appends lines to the feed and waits until the stand-in has played them.</summary>
+        public void Subscribe(string strSymbolID)
+        {
+            Type(strSymbolID);
+            Click("btnUpdate");
+            WaitLog("Read ticks");
+        }
+
+        /// <summary>
+        /// Appends lines to the feed and waits until the stand-in has played them, which a status
+        /// line after them shows.
+        /// </summary>
         public void Play(params string[] lines)
         {
-            File.AppendAllLines(m_strFeed, lines.Concat(new[] { "STATUS OFF", "STATUS ON" }));
             int iDone = Count("CurrentStatus=True") + 1;
+            File.AppendAllLines(m_strFeed, lines.Concat(new[] { "STATUS ON" }));
             Pump(() => Count("CurrentStatus=True") >= iDone);
         }
 
@@ -122,7 +131,6 @@ namespace TickSample.Tests
             using (Session s = new Session(BOOK, TICK))
             {
                 s.Subscribe("A.TW");
-                s.WaitLog("Read ticks: count=1");
                 s.Play("TICK A.TW 100001 1010 1000 1010 2");
                 Assert.Contains("AddTick [1] Time=100001 P=101 V=2 TV=3", s.Log);
                 s.Play("REVISE A.TW 100001 1020 1000 1010 5");
@@ -142,7 +150,6 @@ namespace TickSample.Tests
             using (Session s = new Session(BOOK))
             {
                 s.Subscribe("A.TW");
-                s.WaitLog("Read ticks");
                 s.Play("BOOK A.TW 1 2000 1990 1980 1970 1960 2010 2020 2030 2040 2050");
                 Assert.Equal("200", s.Label("labBestBid1"));
                 Assert.Equal("205", s.Label("labBestAsk5"));
@@ -155,7 +162,6 @@ namespace TickSample.Tests
             using (Session s = new Session(BOOK, TICK))
             {
                 s.Subscribe("A.TW");
-                s.WaitLog("Read ticks: count=1");
                 s.Play("SUNRISE A.TW");
                 Assert.Contains("Symbol Sunrise", s.Log.Split('\n')[0]);
                 Assert.Contains("Read ticks: count=0", s.Log);
@@ -170,7 +176,6 @@ namespace TickSample.Tests
             using (Session s = new Session(BOOK))
             {
                 s.Subscribe("A.TW");
-                s.WaitLog("Read ticks");
                 s.Play("TICK A.TW 100000 1000 1000 1010 1 100001 1010 1000 1010 2");
                 Assert.Contains("SystemTickList change: ID=A.TW, Start=1, Count=2", s.Log);
                 Assert.Contains("\r\n[0] Time=100000 P=100 V=1 TV=1", s.Log);
@@ -184,7 +189,6 @@ namespace TickSample.Tests
             using (Session s = new Session(BOOK))
             {
                 s.Subscribe("A.TW");
-                s.WaitLog("Read ticks");
                 s.Click("btnRemove");
                 s.Play(TICK, "BOOK A.TW 0 1 1 1 1 1 1 1 1 1 1");
                 Assert.DoesNotContain("AddTick", s.Log);
@@ -209,7 +213,6 @@ namespace TickSample.Tests
             using (Session s = new Session(BOOK))
             {
                 s.Subscribe("A.TW");
-                s.WaitLog("Read ticks");
                 int iBoxes = 0;
                 using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 })
                 {
@@ -225,7 +228,8 @@ namespace TickSample.Tests
                     closer.Start();
                     foreach (string strID in new[] { " ", "ATW", ".TW" })
                     {
-                        s.Subscribe(strID);
+                        s.Type(strID);
+                        s.Click("btnUpdate");
                     }
                 }
                 Assert.Equal(3, iBoxes);
@@ -241,7 +245,6 @@ namespace TickSample.Tests
             using (Session s = new Session("BOOK A.TW 2 12345 0 1 1 1 12350 1 1 1 1", "TICK A.TW 93005 12345 12345 12350 1"))
             {
                 s.Subscribe("A.TW");
-                s.WaitLog("Read ticks");
                 Assert.Equal("123.45", s.Label("labBestBid1"));
                 Assert.Equal("", s.Label("labBestBid2"));
                 Assert.Contains("[0] Time=093005 P=123.45 V=1 TV=1", s.Log);
@@ -254,7 +257,6 @@ namespace TickSample.Tests
             using (Session s = new Session(BOOK))
             {
                 s.Subscribe("A.TW");
-                s.WaitLog("Read ticks");
                 s.Play("TICK B.TW 100000 7 7 7 1 100001 7 7 7 1", "BOOK B.TW 0 8 8 8 8 8 8 8 8 8 8", "SUNRISE B.TW");
                 Assert.DoesNotContain("B.TW", s.Log);
                 Assert.DoesNotContain("Sunrise", s.Log);
