@@ -30,13 +30,13 @@ namespace TickSample
         const int QFIELD_TICKBID = 36;
         const int QFIELD_TICKASK = 37;
 
-        const int QFILED_TICKVOLUME = 38;
-        const int QFILED_TICKTOTALVOLUME = 39;
+        const int QFIELD_TICKVOLUME = 38;
+        const int QFIELD_TICKTOTALVOLUME = 39;
         /// <summary>
         /// Number of decimal places for the raw prices in the same quote array. Raw prices are
         /// scaled by ten to this power.
         /// </summary>
-        const int QFILED_DP = 53;
+        const int QFIELD_DP = 53;
 
         /// <summary>
         /// Indexed by dp, so a raw 12345 with dp = 2 becomes 123.45. A dp outside 0 to 9 throws
@@ -181,7 +181,7 @@ namespace TickSample
         /// </summary>
         private void UpdateFiveBidAsk(object[] qd)
         {
-            int dp = (int)qd[QFILED_DP];
+            int dp = (int)qd[QFIELD_DP];
 
             double dBestBid1 = Convert.ToDouble(qd[QFIELD_BESTBID1]) / _base10[dp];
             double dBestBid2 = Convert.ToDouble(qd[QFIELD_BESTBID2]) / _base10[dp];
@@ -321,7 +321,7 @@ namespace TickSample
         {
             // Feed index of the latest tick, counted from 1.
             int idx = (int)qd[QFIELD_TICKINDEX];
-            int dp = (int)qd[QFILED_DP];
+            int dp = (int)qd[QFIELD_DP];
 
             // The feed now has fewer ticks than the local list, so the whole list is reloaded.
             if (idx < m_ticks.Count) // it is cut by other, force to update
@@ -339,8 +339,8 @@ namespace TickSample
                 tick.Price = Convert.ToDouble(qd[QFIELD_TICKPRICE]) / _base10[dp];
                 tick.Bid = Convert.ToDouble(qd[QFIELD_TICKBID]) / _base10[dp];
                 tick.Ask = Convert.ToDouble(qd[QFIELD_TICKASK]) / _base10[dp];
-                tick.Volume = (int)qd[QFILED_TICKVOLUME];
-                tick.TotalVolume = (int)qd[QFILED_TICKTOTALVOLUME];
+                tick.Volume = (int)qd[QFIELD_TICKVOLUME];
+                tick.TotalVolume = (int)qd[QFIELD_TICKTOTALVOLUME];
 
                 // Replacing by remove-then-add keeps the list length equal to idx.
                 if (idx == m_ticks.Count) m_ticks.RemoveAt(m_ticks.Count - 1);
@@ -411,7 +411,7 @@ namespace TickSample
 
             object[] qd = m_app.GetQuote(strSymbolID);
             int iIdx = (int)qd[QFIELD_TICKINDEX];
-            int dp = (int)qd[QFILED_DP];
+            int dp = (int)qd[QFIELD_DP];
 
             if (iIdx > 0)
             {
@@ -440,7 +440,7 @@ namespace TickSample
         private List<Tick> ReadTicks(string strSymbolID, int StartIdx, int lCount)
         {
             object[] qd = m_app.GetQuote(strSymbolID);
-            int dp = (int)qd[QFILED_DP];
+            int dp = (int)qd[QFIELD_DP];
 
             List<Tick> ticks_new = new List<Tick>(1024);
 
