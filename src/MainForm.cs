@@ -49,8 +49,8 @@ namespace TickSample
         #region Tick Index (record_def.h)
 
         /// <summary>
-        /// Column numbers in each row of the two-dimensional array from GetTick. The read loops use
-        /// these same numbers as literals, and column 3 is never read.
+        /// Column numbers in each row of the two-dimensional array from GetTick. Column 3 is never
+        /// read.
         /// </summary>
         const int TFIELD_INDEX = 0;
         const int TFIELD_TIME = 1;
@@ -372,12 +372,12 @@ namespace TickSample
                     Tick tick = new Tick();
                     // Idx is not set on this path, because the position in m_ticks carries the
                     // index.
-                    tick.Time = (int)qdTicks[i, 1];
-                    tick.Price = Convert.ToDouble(qdTicks[i, 2]) / _base10[dp];
-                    tick.Bid = Convert.ToDouble(qdTicks[i, 4]) / _base10[dp];
-                    tick.Ask = Convert.ToDouble(qdTicks[i, 5]) / _base10[dp];
-                    tick.Volume = (int)qdTicks[i, 6];
-                    tick.TotalVolume = (int)qdTicks[i, 7];
+                    tick.Time = (int)qdTicks[i, TFIELD_TIME];
+                    tick.Price = Convert.ToDouble(qdTicks[i, TFIELD_PRICE]) / _base10[dp];
+                    tick.Bid = Convert.ToDouble(qdTicks[i, TFIELD_BID]) / _base10[dp];
+                    tick.Ask = Convert.ToDouble(qdTicks[i, TFIELD_ASK]) / _base10[dp];
+                    tick.Volume = (int)qdTicks[i, TFIELD_VOLUME];
+                    tick.TotalVolume = (int)qdTicks[i, TFIELD_TOTALVOLUME];
                     m_ticks.Add(tick);
 
                     AddLog(true, "AddTick {0}", FormatTick(m_ticks.Count - 1, tick));
@@ -420,12 +420,12 @@ namespace TickSample
                 for (int i = 0; i <= qdTicks.GetUpperBound(0); i++)
                 {
                     Tick tick = new Tick();
-                    tick.Time = (int)qdTicks[i, 1];
-                    tick.Price = Convert.ToDouble(qdTicks[i, 2]) / _base10[dp];
-                    tick.Bid = Convert.ToDouble(qdTicks[i, 4]) / _base10[dp];
-                    tick.Ask = Convert.ToDouble(qdTicks[i, 5]) / _base10[dp];
-                    tick.Volume = (int)qdTicks[i, 6];
-                    tick.TotalVolume = (int)qdTicks[i, 7];
+                    tick.Time = (int)qdTicks[i, TFIELD_TIME];
+                    tick.Price = Convert.ToDouble(qdTicks[i, TFIELD_PRICE]) / _base10[dp];
+                    tick.Bid = Convert.ToDouble(qdTicks[i, TFIELD_BID]) / _base10[dp];
+                    tick.Ask = Convert.ToDouble(qdTicks[i, TFIELD_ASK]) / _base10[dp];
+                    tick.Volume = (int)qdTicks[i, TFIELD_VOLUME];
+                    tick.TotalVolume = (int)qdTicks[i, TFIELD_TOTALVOLUME];
                     ticks_new.Add(tick);
                 }
             }
@@ -448,13 +448,13 @@ namespace TickSample
             for (int i = 0; i <= qdTicks.GetUpperBound(0); i++)
             {
                 Tick tick = new Tick();
-                tick.Idx = (int)qdTicks[i, 0];
-                tick.Time = (int)qdTicks[i, 1];
-                tick.Price = Convert.ToDouble(qdTicks[i, 2]) / _base10[dp];
-                tick.Bid = Convert.ToDouble(qdTicks[i, 4]) / _base10[dp];
-                tick.Ask = Convert.ToDouble(qdTicks[i, 5]) / _base10[dp];
-                tick.Volume = (int)qdTicks[i, 6];
-                tick.TotalVolume = (int)qdTicks[i, 7];
+                tick.Idx = (int)qdTicks[i, TFIELD_INDEX];
+                tick.Time = (int)qdTicks[i, TFIELD_TIME];
+                tick.Price = Convert.ToDouble(qdTicks[i, TFIELD_PRICE]) / _base10[dp];
+                tick.Bid = Convert.ToDouble(qdTicks[i, TFIELD_BID]) / _base10[dp];
+                tick.Ask = Convert.ToDouble(qdTicks[i, TFIELD_ASK]) / _base10[dp];
+                tick.Volume = (int)qdTicks[i, TFIELD_VOLUME];
+                tick.TotalVolume = (int)qdTicks[i, TFIELD_TOTALVOLUME];
                 ticks_new.Add(tick);
             }
 
