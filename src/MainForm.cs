@@ -355,8 +355,8 @@ namespace TickSample
                 // Fetches only the missing ticks. With 100 held and idx 105, iStart is 101 and
                 // iCount is 5, covering ticks 101 to 105.
                 int iStart = m_ticks.Count + 1;//Idx Start From 1
-                int iCount = idx - (iStart) + 1;
-                object[,] qdTicks = (object[,])m_app.GetTick(m_strSymbolID, iStart, iCount);
+                int iCount = idx - iStart + 1;
+                object[,] qdTicks = m_app.GetTick(m_strSymbolID, iStart, iCount);
 
                 // A different row count would leave positions out of step with feed indexes, so
                 // the list is rebuilt instead.
@@ -396,8 +396,7 @@ namespace TickSample
             AddLog(true, "Read ticks: count={0}", m_ticks.Count);
             for (int i = Math.Max(m_ticks.Count - 10, 0); i < m_ticks.Count; i++)
             {
-                Tick tick = m_ticks[i];
-                AddLog(false, FormatTick(i, tick));
+                AddLog(false, FormatTick(i, m_ticks[i]));
             }
         }
 
@@ -444,7 +443,7 @@ namespace TickSample
 
             List<Tick> ticks_new = new List<Tick>(1024);
 
-            object[,] qdTicks = (object[,])m_app.GetTick(strSymbolID, StartIdx, lCount);
+            object[,] qdTicks = m_app.GetTick(strSymbolID, StartIdx, lCount);
             for (int i = 0; i <= qdTicks.GetUpperBound(0); i++)
             {
                 Tick tick = new Tick();
